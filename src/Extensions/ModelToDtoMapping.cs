@@ -270,9 +270,8 @@ namespace EARfit.BusinessServices.Extensions
     }
 
     /// <summary>
-    /// Maps a transfer fit test to the local model. The two flags ShouldBeUsedInAdequacyCalculation
-    /// and IsAssigned are crossed, mirroring ToFitTestDto; keep both methods in step.
-    /// FilteredResults and OB_Data stay null when the DTO sends null.
+    /// Maps a transfer fit test to the local model. Each flag is mapped to its own name, as in
+    /// ToFitTestDto. FilteredResults and OB_Data stay null when the DTO sends null.
     /// </summary>
     public static FitTest ToFitTest(this FitTestDto dto)
     {
@@ -288,7 +287,7 @@ namespace EARfit.BusinessServices.Extensions
         Exposure = dto.Exposure,
         MaxAttenuatedExposure = dto.MaxAttenuatedExposure,
         MinAttenuatedExposure = dto.MinAttenuatedExposure,
-        ShouldBeUsedInAdequacyCalculation = dto.IsAssigned,
+        ShouldBeUsedInAdequacyCalculation = dto.ShouldBeUsedInAdequacyCalculation,
 
         LeftProductID = dto.LeftProductId,
         RightProductID = dto.RightProductId,
@@ -307,7 +306,7 @@ namespace EARfit.BusinessServices.Extensions
         VisitNotes = dto.VisitNotes,
         VolumeSpeaker = dto.VolumeSpeaker,
         WearingOtherPPE = dto.WearingOtherPpe,
-        IsAssigned = dto.ShouldBeUsedInAdequacyCalculation,
+        IsAssigned = dto.IsAssigned,
         IsBaseline = dto.IsBaseline,
 
         FilteredResults = GetFilteredResults(dto.FilteredResults),
@@ -320,9 +319,8 @@ namespace EARfit.BusinessServices.Extensions
     }
 
     /// <summary>
-    /// ShouldBeUsedInAdequacyCalculation and IsAssigned are crossed here: each DTO flag takes the
-    /// other model flag. ToFitTest crosses them the same way, so a round trip keeps both values.
-    /// Changing only one direction would swap the flags on every sync.
+    /// ShouldBeUsedInAdequacyCalculation and IsAssigned are each mapped to the DTO flag of the same
+    /// name, as in ToFitTest.
     /// </summary>
     public static FitTestDto ToFitTestDto(this FitTest model)
     {
@@ -338,7 +336,7 @@ namespace EARfit.BusinessServices.Extensions
         Exposure = model.Exposure,
         MaxAttenuatedExposure = model.MaxAttenuatedExposure,
         MinAttenuatedExposure = model.MinAttenuatedExposure,
-        ShouldBeUsedInAdequacyCalculation = model.IsAssigned,
+        ShouldBeUsedInAdequacyCalculation = model.ShouldBeUsedInAdequacyCalculation,
 
         LeftProductId = model.LeftProductID,
         RightProductId = model.RightProductID,
@@ -357,7 +355,7 @@ namespace EARfit.BusinessServices.Extensions
         VisitNotes = model.VisitNotes,
         VolumeSpeaker = model.VolumeSpeaker,
         WearingOtherPpe = model.WearingOtherPPE,
-        IsAssigned = model.ShouldBeUsedInAdequacyCalculation,
+        IsAssigned = model.IsAssigned,
         IsBaseline = model.IsBaseline,
 
         FilteredResults = GetFilteredResults(model.FilteredResults),

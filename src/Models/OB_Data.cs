@@ -1,0 +1,107 @@
+namespace EARfit5.Models
+{
+  /// <summary>
+  /// Octave-band data of a fit test, one value per band from 125 Hz to 8000 Hz.
+  /// </summary>
+  public class OB_Data
+  {
+    public double B_PAR_125 { get; set; }
+    public double B_PAR_250 { get; set; }
+    public double B_PAR_500 { get; set; }
+    public double B_PAR_1000 { get; set; }
+    public double B_PAR_2000 { get; set; }
+    public double B_PAR_4000 { get; set; }
+    public double B_PAR_8000 { get; set; }
+    public double B_UNC_125 { get; set; }
+    public double B_UNC_250 { get; set; }
+    public double B_UNC_500 { get; set; }
+    public double B_UNC_1000 { get; set; }
+    public double B_UNC_2000 { get; set; }
+    public double B_UNC_4000 { get; set; }
+    public double B_UNC_8000 { get; set; }
+    public double L_COH_125 { get; set; }
+    public double L_COH_250 { get; set; }
+    public double L_COH_500 { get; set; }
+    public double L_COH_1000 { get; set; }
+    public double L_COH_2000 { get; set; }
+    public double L_COH_4000 { get; set; }
+    public double L_COH_8000 { get; set; }
+    public double L_PAR_125 { get; set; }
+    public double L_PAR_250 { get; set; }
+    public double L_PAR_500 { get; set; }
+    public double L_PAR_1000 { get; set; }
+    public double L_PAR_2000 { get; set; }
+    public double L_PAR_4000 { get; set; }
+    public double L_PAR_8000 { get; set; }
+    public double L_SPL_MEAS_125 { get; set; }
+    public double L_SPL_MEAS_250 { get; set; }
+    public double L_SPL_MEAS_500 { get; set; }
+    public double L_SPL_MEAS_1000 { get; set; }
+    public double L_SPL_MEAS_2000 { get; set; }
+    public double L_SPL_MEAS_4000 { get; set; }
+    public double L_SPL_MEAS_8000 { get; set; }
+    public double L_SPL_REF_125 { get; set; }
+    public double L_SPL_REF_250 { get; set; }
+    public double L_SPL_REF_500 { get; set; }
+    public double L_SPL_REF_1000 { get; set; }
+    public double L_SPL_REF_2000 { get; set; }
+    public double L_SPL_REF_4000 { get; set; }
+    public double L_SPL_REF_8000 { get; set; }
+    public double L_UNC_125 { get; set; }
+    public double L_UNC_250 { get; set; }
+    public double L_UNC_500 { get; set; }
+    public double L_UNC_1000 { get; set; }
+    public double L_UNC_2000 { get; set; }
+    public double L_UNC_4000 { get; set; }
+    public double L_UNC_8000 { get; set; }
+    public double L_H3_125 { get; set; }
+    public double L_H3_250 { get; set; }
+    public double L_H3_500 { get; set; }
+    public double L_H3_1000 { get; set; }
+    public double L_H3_2000 { get; set; }
+    public double L_H3_4000 { get; set; }
+    public double L_H3_8000 { get; set; }
+    public double R_COH_125 { get; set; }
+    public double R_COH_250 { get; set; }
+    public double R_COH_500 { get; set; }
+    public double R_COH_1000 { get; set; }
+    public double R_COH_2000 { get; set; }
+    public double R_COH_4000 { get; set; }
+    public double R_COH_8000 { get; set; }
+    public double R_PAR_125 { get; set; }
+    public double R_PAR_250 { get; set; }
+    public double R_PAR_500 { get; set; }
+    public double R_PAR_1000 { get; set; }
+    public double R_PAR_2000 { get; set; }
+    public double R_PAR_4000 { get; set; }
+    public double R_PAR_8000 { get; set; }
+    public double R_SPL_MEAS_125 { get; set; }
+    public double R_SPL_MEAS_250 { get; set; }
+    public double R_SPL_MEAS_500 { get; set; }
+    public double R_SPL_MEAS_1000 { get; set; }
+    public double R_SPL_MEAS_2000 { get; set; }
+    public double R_SPL_MEAS_4000 { get; set; }
+    public double R_SPL_MEAS_8000 { get; set; }
+    public double R_SPL_REF_125 { get; set; }
+    public double R_SPL_REF_250 { get; set; }
+    public double R_SPL_REF_500 { get; set; }
+    public double R_SPL_REF_1000 { get; set; }
+    public double R_SPL_REF_2000 { get; set; }
+    public double R_SPL_REF_4000 { get; set; }
+    public double R_SPL_REF_8000 { get; set; }
+    public double R_UNC_125 { get; set; }
+    public double R_UNC_250 { get; set; }
+    public double R_UNC_500 { get; set; }
+    public double R_UNC_1000 { get; set; }
+    public double R_UNC_2000 { get; set; }
+    public double R_UNC_4000 { get; set; }
+    public double R_UNC_8000 { get; set; }
+    public double R_H3_125 { get; set; }
+    public double R_H3_250 { get; set; }
+    public double R_H3_500 { get; set; }
+    public double R_H3_1000 { get; set; }
+    public double R_H3_2000 { get; set; }
+    public double R_H3_4000 { get; set; }
+    public double R_H3_8000 { get; set; }
+  }
+}
