@@ -169,6 +169,10 @@ namespace EARfit.BusinessServices.Services
         {
           var tempSyncResult = result.ToSyncResult();
           await UpdateLocalDatabaseAsync(tempSyncResult);
+          var externalFitTestIds = tempSyncResult.FitTestResults.Where(x => x.Status == SyncStatus.External).Select(x => x.Id).ToList();
+
+          if (externalFitTestIds.Count > 0)
+            OnExternallyModifiedFitTestsEvent(new ExternallyModifiedDataEventArgs(externalFitTestIds));
 
           if (syncResult == null)
             syncResult = tempSyncResult;
@@ -229,10 +233,10 @@ namespace EARfit.BusinessServices.Services
       }
       else
       {
-        // Unlike the arrays after operators, the room left here also has pos subtracted from it.
-        // For example, with start 500 and 1200 companies, this takes only min(700, 500 - 0 - 500)
-        // = 0 companies.
-        take = Math.Min(arrCount - pos, maxRecords - totalCovered - pos);
+        // The room left is maxRecords minus what this batch already holds, as for every array.
+        // For example, with start 500 and 1200 companies, this takes min(700, 500 - 0) = 500
+        // companies.
+        take = Math.Min(arrCount - pos, maxRecords - totalCovered);
         take = Math.Max(0, take);
         recs.Companies = new CompanyDto[take];
 
@@ -255,7 +259,7 @@ namespace EARfit.BusinessServices.Services
       }
       else
       {
-        take = Math.Min(arrCount - pos, maxRecords - totalCovered - pos);
+        take = Math.Min(arrCount - pos, maxRecords - totalCovered);
         take = Math.Max(0, take);
         recs.Operators = new OperatorDto[take];
 
@@ -275,8 +279,7 @@ namespace EARfit.BusinessServices.Services
       }
       else
       {
-        // From this array on, the room left is maxRecords minus what this batch already holds. For
-        // example, with 300 employees and 250 sessions, the first call takes 300 + 200 and the
+        // For example, with 300 employees and 250 sessions, the first call takes 300 + 200 and the
         // second takes the remaining 50 sessions.
         take = Math.Min(arrCount - pos, maxRecords - totalCovered);
         take = Math.Max(0, take);

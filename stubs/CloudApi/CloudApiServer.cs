@@ -72,6 +72,12 @@ namespace CloudApi
       });
       app.MapDelete("/companies/{id}/logo", (Guid id, HttpRequest request) => WithUser(store, request, user => store.Logos.Remove(id)));
 
+      app.MapPut("/sync", async (HttpRequest request) =>
+      {
+        var sync = await Read<SyncRequestDto>(request);
+        return WithUser(store, request, user => store.Sync(sync, user.CompanyGuid));
+      });
+
       app.MapGet("/versions", () => Json(store.Versions));
       app.MapPost("/versions", async (HttpRequest request) =>
       {
