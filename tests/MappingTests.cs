@@ -14,7 +14,7 @@ namespace EARfit.BusinessServices.Tests
     /// <summary>
     /// Gives every writable string, number, bool, Guid and date property its own value.
     /// </summary>
-    internal static T Fill<T>(T target)
+    private static T Fill<T>(T target)
     {
       var i = 0;
 

@@ -147,8 +147,8 @@ namespace EARfit.BusinessServices.Tests
       var speaker = new Speaker() { Id = Guid.NewGuid(), SpeakerSN = "SPK-2001" };
       var session = new Session()
       {
-        Id = Guid.NewGuid(), CompanyGuid = CompanyId, SpeakerID = speaker.Id, LeftMicrophoneID = microphone.Id,
-        LeftMicrophoneSerialNumber = "MIC-1001", RightMicrophoneID = Guid.NewGuid(), RightMicrophoneSerialNumber = "MIC-3003"
+        Id = Guid.NewGuid(), CompanyGuid = CompanyId, SpeakerID = speaker.Id, LeftMicrophoneID = Guid.NewGuid(),
+        LeftMicrophoneSerialNumber = "MIC-3003", RightMicrophoneID = microphone.Id, RightMicrophoneSerialNumber = "MIC-1001"
       };
       _db.BatchModelsUpdate(new List<Microphone>() { microphone });
       _db.BatchModelsUpdate(new List<Speaker>() { speaker });
@@ -156,8 +156,8 @@ namespace EARfit.BusinessServices.Tests
 
       await Service.SyncAsync(_logoPath, NoProgress);
 
-      Assert.Equal(CloudMicrophoneId, session.LeftMicrophoneID);
-      Assert.NotEqual(CloudMicrophoneId, session.RightMicrophoneID);
+      Assert.Equal(CloudMicrophoneId, session.RightMicrophoneID);
+      Assert.NotEqual(CloudMicrophoneId, session.LeftMicrophoneID);
       Assert.Equal(CloudSpeakerId, session.SpeakerID);
       Assert.Null(_db.GetMicrophoneRow(microphone.Id));
       Assert.Null(_db.SpeakerRowGetByID(speaker.Id));
