@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using CloudApi;
 using ConnectedSafety.Services.Sdk.DTO.EARfit;
 using EARfit.BusinessServices.Services;
 using EARfit5.Database;
 using EARfit5.Models;
+using Microsoft.AspNetCore.Builder;
 using Xunit;
 
 namespace EARfit.BusinessServices.Tests
@@ -114,6 +116,24 @@ namespace EARfit.BusinessServices.Tests
       Assert.Contains(_progress, x => x.Message == "Synchronization block 2 of 2.");
       Assert.Equal(602, Cloud.Operators.Count(x => x.CompanyGuid == CompanyId));
       Assert.Equal(600, WebApiService.LastSyncResult.SucceededCount);
+    }
+
+    [Fact]
+    public async Task ASyncThatGetsNoResultFailsAndSendsItsRowsNextTime()
+    {
+      await using var silentCloud = CloudApiServer.Build(new[] { "--urls", "http://127.0.0.1:0", "--Logging:LogLevel:Default=Warning" });
+      silentCloud.Use((context, next) => context.Request.Path == "/sync" ? Task.CompletedTask : next());
+      await silentCloud.StartAsync();
+      var silentService = WebApiService.GetInstance(silentCloud.Urls.First() + "/");
+      await silentService.LoginAsync(LoginWith(Password));
+      var newOperator = new Operator() { Id = Guid.NewGuid(), CompanyGuid = CompanyId };
+      _db.BatchModelsUpdate(new List<Operator>() { newOperator });
+
+      await Assert.ThrowsAsync<InvalidOperationException>(() => silentService.SyncAsync(_logoPath, NoProgress));
+      await Service.LoginAsync(LoginWith(Password));
+      await Service.SyncAsync(_logoPath, NoProgress);
+
+      Assert.Contains(Cloud.Operators, x => x.Id == newOperator.Id);
     }
 
     [Fact]

@@ -179,6 +179,8 @@ namespace EARfit.BusinessServices.Services
           else
             syncResult.UpdateSyncResult(tempSyncResult);
         }
+        else
+          throw new InvalidOperationException($"The service returned no sync result for block {block - 1} of {syncBlocks}");
 
         remainingItems -= storedCount;
       }
@@ -187,8 +189,6 @@ namespace EARfit.BusinessServices.Services
       // the next sync collects the same rows again.
       _synchronizationDalManager.SetMaxSyncedRowVersion(activeRowVersion, companyId);
       changeProgressCallback(80, "Postprocessing");
-      // syncResult is null when every batch returned null, and PostProcessing reads its fit test
-      // results.
       LastSyncResult = PostProcessing(syncResult);
     }
 
