@@ -433,13 +433,13 @@ namespace EARfit.BusinessServices.Services
       return result.Select(x => x.ToEmployee()).ToList();
     }
 
-    private async Task<string> UpdateCompanyLogoAsync(Guid companyId, byte[] array, string fileName)
+    private async Task<string> UpdateCompanyLogoAsync(Guid companyId, byte[] logoBytes, string fileName)
     {
       var attachmentStorageDto = new AttachmentStorageDto()
       {
         FileName = fileName,
         MediaType = "image",
-        AttachmentBytes = array
+        AttachmentBytes = logoBytes
       };
 
       return await SendRequestWithTokenRenewal<string>($"{ApiRoutes.Company}/{companyId}/logo", HttpMethod.Put, CurrentUser.Token, attachmentStorageDto);
@@ -586,8 +586,8 @@ namespace EARfit.BusinessServices.Services
         return;
 
       // Throws if the product row is not found, because the row is used directly.
-      var producName = ProductsDB.Instance.ProductRowGet(productId).ProductName;
-      EmptySkuProductsDictionary.Add(productId, producName);
+      var productName = ProductsDB.Instance.ProductRowGet(productId).ProductName;
+      EmptySkuProductsDictionary.Add(productId, productName);
     }
 
     /// <summary>
@@ -791,8 +791,8 @@ namespace EARfit.BusinessServices.Services
       }
 
       //If the company has an internet URL for the logo, it has been synced already.
-      var hasLogoUrl = string.IsNullOrEmpty(currentUserCompany.LogoUrl);
-      if (!hasLogoUrl && !currentUserCompany.LogoUrl.Equals("Logo_Deleted"))
+      var isLogoUrlEmpty = string.IsNullOrEmpty(currentUserCompany.LogoUrl);
+      if (!isLogoUrlEmpty && !currentUserCompany.LogoUrl.Equals("Logo_Deleted"))
       {
         return;
       }
@@ -801,11 +801,11 @@ namespace EARfit.BusinessServices.Services
       string filename = Directory.EnumerateFiles(logoPath, $"{companyId}.*").FirstOrDefault();
 
       //Logo deleted locally and needs to be removed from cloud.
-      if (!hasLogoUrl && currentUserCompany.LogoUrl.Equals("Logo_Deleted"))
+      if (!isLogoUrlEmpty && currentUserCompany.LogoUrl.Equals("Logo_Deleted"))
       {
         //Remove from cloud
         var logoCloudDeleted = await DeleteCompanyLogoAsync(currentUserCompany.Id);
-        ExTrace.WriteLineIf(!logoCloudDeleted.Equals(true), "Failed to delete cloud company logo");
+        ExTrace.WriteLineIf(!logoCloudDeleted, "Failed to delete cloud company logo");
 
         // The URL is cleared even if the cloud delete failed, so the delete is not retried on a
         // later sync.
