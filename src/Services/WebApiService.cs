@@ -627,11 +627,9 @@ namespace EARfit.BusinessServices.Services
         }
       }
 
-      var db = ResultsDB.Instance;
-
       foreach (var mic in microphonesToRemove)
       {
-        var sessionsToChange = db.SessionsFromMicrophoneSerialNumber(mic.Value.MicrophoneSN);
+        var sessionsToChange = _resultDb.SessionsFromMicrophoneSerialNumber(mic.Value.MicrophoneSN);
 
         foreach (var session in sessionsToChange)
         {
@@ -644,23 +642,23 @@ namespace EARfit.BusinessServices.Services
             session.RightMicrophoneID = mic.Value.Id;
         }
 
-        db.SessionListUpdate(sessionsToChange);
-        var micToRemove = db.GetMicrophoneRowBySerialNumber(mic.Value.MicrophoneSN);
-        db.BatchModelsRemove(new List<Microphone>() { micToRemove });
+        _resultDb.SessionListUpdate(sessionsToChange);
+        var micToRemove = _resultDb.GetMicrophoneRowBySerialNumber(mic.Value.MicrophoneSN);
+        _resultDb.BatchModelsRemove(new List<Microphone>() { micToRemove });
       }
 
       foreach (var speaker in speakersToRemove)
       {
-        var sessionsToChange = db.SessionsBySpeakerSn(speaker.Value.SpeakerSN);
+        var sessionsToChange = _resultDb.SessionsBySpeakerSn(speaker.Value.SpeakerSN);
 
         foreach (var session in sessionsToChange)
         {
           session.SpeakerID = speaker.Value.Id;
         }
 
-        db.SessionListUpdate(sessionsToChange);
-        var speakerToRemove = db.SpeakerRowGetBySN(speaker.Value.SpeakerSN);
-        db.BatchModelsRemove(new List<Speaker>() { speakerToRemove });
+        _resultDb.SessionListUpdate(sessionsToChange);
+        var speakerToRemove = _resultDb.SpeakerRowGetBySN(speaker.Value.SpeakerSN);
+        _resultDb.BatchModelsRemove(new List<Speaker>() { speakerToRemove });
       }
     }
 
@@ -670,9 +668,8 @@ namespace EARfit.BusinessServices.Services
     /// </summary>
     private SyncResult PostProcessing(SyncResult actualResult)
     {
-      var resultOverride = actualResult;
-      var fitTestResults = resultOverride.FitTestResults.Select(x => x).ToList();
-      resultOverride.ErrorsCount += FitTestsExcludedFromSync.Count;
+      var fitTestResults = actualResult.FitTestResults.ToList();
+      actualResult.ErrorsCount += FitTestsExcludedFromSync.Count;
 
       foreach (var fitTest in FitTestsExcludedFromSync)
       {
@@ -727,8 +724,8 @@ namespace EARfit.BusinessServices.Services
         });
       }
 
-      resultOverride.FitTestResults = fitTestResults;
-      return resultOverride;
+      actualResult.FitTestResults = fitTestResults;
+      return actualResult;
     }
 
     /// <summary>
