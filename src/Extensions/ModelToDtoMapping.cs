@@ -324,7 +324,7 @@ namespace EARfit.BusinessServices.Extensions
     /// </summary>
     public static FitTestDto ToFitTestDto(this FitTest model)
     {
-      var fittestDto = new FitTestDto
+      var fitTestDto = new FitTestDto
       {
         CompanyGuid = model.CompanyGuid,
 
@@ -363,8 +363,8 @@ namespace EARfit.BusinessServices.Extensions
 
         Ansi_S12_71 = model.Ansi_S12_71        
       };
-      fittestDto.BaseTypedModelToAuditableDto(model);
-      return fittestDto;
+      fitTestDto.BaseTypedModelToAuditableDto(model);
+      return fitTestDto;
     }
 
     /// <summary>
@@ -451,15 +451,15 @@ namespace EARfit.BusinessServices.Extensions
     
     /// <summary>
     /// Merges a further response into an accumulated result. Counts are summed and items are
-    /// appended in the same entity order as ToSyncResult. The result lists on myDto must already be
+    /// appended in the same entity order as ToSyncResult. The result lists on syncResult must already be
     /// non-null, or AddRange throws.
     /// </summary>
-    public static void UpdateSyncResult(this SyncResult myDto, SyncResponseDto dto)
+    public static void UpdateSyncResult(this SyncResult syncResult, SyncResponseDto dto)
     {
-      myDto.ConflictedCount += dto.ConflictedCount;
-      myDto.ErrorsCount += dto.ErrorsCount;
-      myDto.ExternalCount += dto.ExternalCount;
-      myDto.SucceededCount += dto.SucceededCount;
+      syncResult.ConflictedCount += dto.ConflictedCount;
+      syncResult.ErrorsCount += dto.ErrorsCount;
+      syncResult.ExternalCount += dto.ExternalCount;
+      syncResult.SucceededCount += dto.SucceededCount;
 
 
       // Each list is built eagerly before AddRange, so a mapping exception for one entity type
@@ -473,7 +473,7 @@ namespace EARfit.BusinessServices.Extensions
         itemRes.SetSyncMultiStatusResultBaseProperties(x);
         return itemRes;
       }).ToList();
-      myDto.CompanyResults.AddRange(listCompanyResults);
+      syncResult.CompanyResults.AddRange(listCompanyResults);
 
       var listOperatorResults = dto.OperatorResponseDtos.Select(x =>
       {
@@ -484,7 +484,7 @@ namespace EARfit.BusinessServices.Extensions
         itemRes.SetSyncMultiStatusResultBaseProperties(x);
         return itemRes;
       }).ToList();
-      myDto.OperatorResults.AddRange(listOperatorResults);
+      syncResult.OperatorResults.AddRange(listOperatorResults);
 
       var listEmployeeResults = dto.EmployeeResponseDtos.Select(x =>
       {
@@ -495,7 +495,7 @@ namespace EARfit.BusinessServices.Extensions
         itemRes.SetSyncMultiStatusResultBaseProperties(x);
         return itemRes;
       }).ToList();
-      myDto.EmployeeResults.AddRange(listEmployeeResults);
+      syncResult.EmployeeResults.AddRange(listEmployeeResults);
 
       var listMicrophoneResults = dto.MicrophoneResponseDtos.Select(x =>
       {
@@ -506,7 +506,7 @@ namespace EARfit.BusinessServices.Extensions
         itemRes.SetSyncMultiStatusResultBaseProperties(x);
         return itemRes;
       }).ToList();
-      myDto.MicrophoneResults.AddRange(listMicrophoneResults);
+      syncResult.MicrophoneResults.AddRange(listMicrophoneResults);
 
       var listSpeakerResults = dto.SpeakerResponseDtos.Select(x =>
       {
@@ -517,7 +517,7 @@ namespace EARfit.BusinessServices.Extensions
         itemRes.SetSyncMultiStatusResultBaseProperties(x);
         return itemRes;
       }).ToList();
-      myDto.SpeakerResults.AddRange(listSpeakerResults);
+      syncResult.SpeakerResults.AddRange(listSpeakerResults);
 
       var listSessionResults = dto.SessionResponseDtos.Select(x =>
       {
@@ -528,7 +528,7 @@ namespace EARfit.BusinessServices.Extensions
         itemRes.SetSyncMultiStatusResultBaseProperties(x);
         return itemRes;
       }).ToList();
-      myDto.SessionResults.AddRange(listSessionResults);
+      syncResult.SessionResults.AddRange(listSessionResults);
 
       var listFitTestResults = dto.FittestResponseDtos.Select(x =>
       {
@@ -539,7 +539,7 @@ namespace EARfit.BusinessServices.Extensions
         itemRes.SetSyncMultiStatusResultBaseProperties(x);
         return itemRes;
       }).ToList();
-      myDto.FitTestResults.AddRange(listFitTestResults);
+      syncResult.FitTestResults.AddRange(listFitTestResults);
             
     }
 
@@ -548,19 +548,19 @@ namespace EARfit.BusinessServices.Extensions
     /// item objects end up shared by both results. Passing the same instance as both arguments
     /// doubles the counts.
     /// </summary>
-    public static void UpdateSyncResult(this SyncResult myDto, SyncResult dto)
+    public static void UpdateSyncResult(this SyncResult syncResult, SyncResult otherResult)
     {
-      myDto.ConflictedCount += dto.ConflictedCount;
-      myDto.ErrorsCount += dto.ErrorsCount;
-      myDto.ExternalCount += dto.ExternalCount;
-      myDto.SucceededCount += dto.SucceededCount;
-      myDto.CompanyResults.AddRange(dto.CompanyResults);
-      myDto.OperatorResults.AddRange(dto.OperatorResults);
-      myDto.EmployeeResults.AddRange(dto.EmployeeResults);
-      myDto.MicrophoneResults.AddRange(dto.MicrophoneResults);
-      myDto.SpeakerResults.AddRange(dto.SpeakerResults);
-      myDto.SessionResults.AddRange(dto.SessionResults);
-      myDto.FitTestResults.AddRange(dto.FitTestResults);            
+      syncResult.ConflictedCount += otherResult.ConflictedCount;
+      syncResult.ErrorsCount += otherResult.ErrorsCount;
+      syncResult.ExternalCount += otherResult.ExternalCount;
+      syncResult.SucceededCount += otherResult.SucceededCount;
+      syncResult.CompanyResults.AddRange(otherResult.CompanyResults);
+      syncResult.OperatorResults.AddRange(otherResult.OperatorResults);
+      syncResult.EmployeeResults.AddRange(otherResult.EmployeeResults);
+      syncResult.MicrophoneResults.AddRange(otherResult.MicrophoneResults);
+      syncResult.SpeakerResults.AddRange(otherResult.SpeakerResults);
+      syncResult.SessionResults.AddRange(otherResult.SessionResults);
+      syncResult.FitTestResults.AddRange(otherResult.FitTestResults);            
     }
 
     /// <summary>
