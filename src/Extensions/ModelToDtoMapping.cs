@@ -451,8 +451,8 @@ namespace EARfit.BusinessServices.Extensions
     
     /// <summary>
     /// Merges a further response into an accumulated result. Counts are summed and items are
-    /// appended in the same entity order as ToSyncResult. The result lists on syncResult must already be
-    /// non-null, or AddRange throws.
+    /// appended in the same entity order as ToSyncResult. The result lists on syncResult must
+    /// already be non-null, or AddRange throws.
     /// </summary>
     public static void UpdateSyncResult(this SyncResult syncResult, SyncResponseDto dto)
     {
